@@ -34,5 +34,25 @@ namespace ModelGenerator
             // one.
             DirectoryCopy(model.modelsPath.ToString() + model.style, model.destinationPath.ToString(), true);
         }
+
+        /// <summary>
+        /// Copies every file of sourceDirName into destDirName, creating it when missing and
+        /// overwriting files already there; with copySubDirs, each sub-folder the same way.
+        /// </summary>
+        static private void DirectoryCopy(string sourceDirName, string destDirName, bool copySubDirs)
+        {
+            Directory.CreateDirectory(destDirName);
+            foreach (string path in Directory.GetFiles(sourceDirName))
+            {
+                System.IO.File.Copy(path, System.IO.Path.Combine(destDirName, System.IO.Path.GetFileName(path)), true);
+            }
+            if (copySubDirs)
+            {
+                foreach (string subDir in Directory.GetDirectories(sourceDirName))
+                {
+                    DirectoryCopy(subDir, System.IO.Path.Combine(destDirName, System.IO.Path.GetFileName(subDir)), true);
+                }
+            }
+        }
     }
 }

@@ -8,6 +8,9 @@ namespace ModelGenerator
 {
     public partial class Generator
     {
+        // The mask-colour name of each palette entry, in order.
+        private static readonly string[] colors = { "COLOR0", "COLOR1", "COLOR2", "COLOR3", "COLOR4", "COLOR5", "COLOR6", "COLOR7", "COLOR8", "COLOR9" };
+
         private static void GeneratePalette(dynamic model)
         {
             // Dynamic access means a missing destinationPath fails only at runtime; the file is
