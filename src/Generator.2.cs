@@ -8,13 +8,13 @@ namespace ModelGenerator
     public partial class Generator
     {
         /// <summary>
-        /// Copies every file in the theme's folder under the working directory's Lib\Categories
+        /// Copies every file in the theme's folder under the working directory's Lib/Categories
         /// into the destination's Images folder, so the result depends on the process's current
         /// directory.
         /// </summary>
         static private void CopyImageFromTheme(dynamic model)
         {
-            dynamic themeImages = Directory.EnumerateFiles(Path.Combine(Directory.GetCurrentDirectory(), "Lib\\Categories\\" + model.theme), "*.*");
+            dynamic themeImages = Directory.EnumerateFiles(Path.Combine(Directory.GetCurrentDirectory(), "Lib/Categories/" + model.theme), "*.*");
             string destinationPath = Path.Combine(model.destinationPath.ToString(), "Images");
             if (!Directory.Exists(destinationPath))
             {

@@ -15,7 +15,7 @@ namespace ModelGenerator
         {
             // Dynamic access means a missing destinationPath fails only at runtime; the file is
             // overwritten each call.
-            using (var writer = new System.IO.StreamWriter(model.destinationPath.ToString() + "\\Palette.LMPAL"))
+            using (var writer = new System.IO.StreamWriter(model.destinationPath.ToString() + "/Palette.LMPAL"))
             {
                 writer.WriteLine("MASKCOLOR {");
                 for (var paletteIdx = 0; paletteIdx < 10; paletteIdx ++)

@@ -16,7 +16,7 @@ namespace ModelGenerator
             if ((bool)model.background.useImage)
             {
                 // Overwrites an existing file of the same name.
-                File.Copy(model.background.imagePath.ToString(), model.destinationPath.ToString() + "\\Images\\" + model.background.imageName, true);
+                File.Copy(model.background.imagePath.ToString(), model.destinationPath.ToString() + "/Images/" + model.background.imageName, true);
             }
 
             foreach (var file in Directory.EnumerateFiles(model.destinationPath.ToString(), "*.pag"))

@@ -41,7 +41,7 @@ namespace ModelGenerator
                 // the entry is not already NULL.
                 if (model.theme != "None" && model.theme != string.Empty && list[index] != "NULL")
                 {
-                    string themeFolder = Path.Combine(Directory.GetCurrentDirectory(), "Lib\\Categories\\" + model.theme);
+                    string themeFolder = Path.Combine(Directory.GetCurrentDirectory(), "Lib/Categories/" + model.theme);
                     string[] files = Directory.GetFiles(themeFolder, "*.*");
                     if (Enumerable.Any<string>((IEnumerable<string>) files))
                     {
@@ -49,7 +49,7 @@ namespace ModelGenerator
                         int pick = random.Next(files.Length);
                         string fileName = Path.GetFileName(files[pick]);
                         // An existing file with the same name in the output folder is overwritten.
-                        File.Copy(files[pick], model.destinationPath.ToString() + "\\Images\\" + fileName, true);
+                        File.Copy(files[pick], model.destinationPath.ToString() + "/Images/" + fileName, true);
                         list[index] = ".\\Images\\" + fileName;
                     }
                 }
@@ -120,7 +120,7 @@ namespace ModelGenerator
             }
             if (model.theme != "None" && model.theme != string.Empty)
             {
-                string path = Path.Combine(Directory.GetCurrentDirectory(), "Lib\\Categories\\" + model.theme);
+                string path = Path.Combine(Directory.GetCurrentDirectory(), "Lib/Categories/" + model.theme);
                 string[] images = Directory.GetFiles(path, "*.jpg");
                 if (Enumerable.Any<string>((IEnumerable<string>) images))
                 {
@@ -135,7 +135,7 @@ namespace ModelGenerator
                             // the picks are 0, 1, 2, 0, 1.
                             string source = images[imageIndex % images.Length];
                             string fileName = Path.GetFileName(source);
-                            File.Copy(source, model.destinationPath.ToString() + "\\Images\\" + fileName, true);
+                            File.Copy(source, model.destinationPath.ToString() + "/Images/" + fileName, true);
                             list[index] = ".\\Images\\" + fileName;
                             ++imageIndex;
                         }
@@ -145,7 +145,7 @@ namespace ModelGenerator
                             string[] strArray = list[index].Split(' ');
                             string source = images[imageIndex % images.Length];
                             string fileName = Path.GetFileName(source);
-                            File.Copy(source, model.destinationPath.ToString() + "\\Images\\" + fileName, true);
+                            File.Copy(source, model.destinationPath.ToString() + "/Images/" + fileName, true);
                             // Only the last space-separated token of the box line, its image path,
                             // is replaced.
                             strArray[strArray.Length - 1] = ".\\Images\\" + fileName;

@@ -15,7 +15,7 @@ namespace ModelGenerator
         public static void Generate(String dest, String args)
         {
             dynamic json = JObject.Parse(args);
-            json.modelsPath = "Lib\\TemplateCreator\\models\\";
+            json.modelsPath = "Lib/TemplateCreator/models/";
             json.destinationPath = dest;
             CopyModel(json);
 
