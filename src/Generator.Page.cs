@@ -21,14 +21,14 @@ namespace ModelGenerator
                 ++index;
             // The colour, gradient and image entries start five lines after the PAGE header.
             index += 5;
-            list[index++] = (string) ("ARGB:FF" + model.background.color1);
-            list[index++] = (string) ("ARGB:FF" + model.background.color2);
+            list[index++] = "ARGB:FF" + model.background.color1;
+            list[index++] = "ARGB:FF" + model.background.color2;
             list[index++] = (string) model.background.gradientStyle;
             if (!(bool) model.background.keepDefault)
             {
                 if ((bool) model.background.useImage)
                 {
-                    list[index++] = (string) (".\\Images\\" + model.background.imageName);
+                    list[index++] = ".\\Images\\" + model.background.imageName;
                 }
                 else
                 {
@@ -43,7 +43,7 @@ namespace ModelGenerator
                 {
                     string themeFolder = Path.Combine(Directory.GetCurrentDirectory(), "Lib/Categories/" + model.theme);
                     string[] files = Directory.GetFiles(themeFolder, "*.*");
-                    if (Enumerable.Any<string>((IEnumerable<string>) files))
+                    if (files.Any())
                     {
                         Random random = new Random();
                         int pick = random.Next(files.Length);
@@ -76,7 +76,7 @@ namespace ModelGenerator
                 {
                     // Only the first line of each pair gets the colour. The second line is stepped
                     // over unchanged.
-                    list[index++] = (string) ("ARGB:FF" + model.background.color1);
+                    list[index++] = "ARGB:FF" + model.background.color1;
                     ++index;
                 }
             }
@@ -122,7 +122,7 @@ namespace ModelGenerator
             {
                 string path = Path.Combine(Directory.GetCurrentDirectory(), "Lib/Categories/" + model.theme);
                 string[] images = Directory.GetFiles(path, "*.jpg");
-                if (Enumerable.Any<string>((IEnumerable<string>) images))
+                if (images.Any())
                 {
                     int imageIndex = 0;
                     ++index;
@@ -155,7 +155,7 @@ namespace ModelGenerator
                     }
                 }
             }
-            File.WriteAllLines(page, (IEnumerable<string>) list);
+            File.WriteAllLines(page, list);
         }
     }
 }
