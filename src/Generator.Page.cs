@@ -45,8 +45,7 @@ namespace ModelGenerator
                     string[] files = Directory.GetFiles(themeFolder, "*.*");
                     if (files.Any())
                     {
-                        Random random = new Random();
-                        int pick = random.Next(files.Length);
+                        int pick = new Random().Next(files.Length);
                         string fileName = Path.GetFileName(files[pick]);
                         // An existing file with the same name in the output folder is overwritten.
                         File.Copy(files[pick], model.destinationPath.ToString() + "/Images/" + fileName, true);
@@ -142,14 +141,14 @@ namespace ModelGenerator
                         if (list[index] == "BOX {" && !list[index + 7].Contains("NULL"))
                         {
                             index += 7;
-                            string[] strArray = list[index].Split(' ');
+                            string[] tokens = list[index].Split(' ');
                             string source = images[imageIndex % images.Length];
                             string fileName = Path.GetFileName(source);
                             File.Copy(source, model.destinationPath.ToString() + "/Images/" + fileName, true);
                             // Only the last space-separated token of the box line, its image path,
                             // is replaced.
-                            strArray[strArray.Length - 1] = ".\\Images\\" + fileName;
-                            list[index] = string.Join(" ", strArray);
+                            tokens[tokens.Length - 1] = ".\\Images\\" + fileName;
+                            list[index] = string.Join(" ", tokens);
                             ++imageIndex;
                         }
                     }
