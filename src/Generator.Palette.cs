@@ -1,8 +1,6 @@
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 
 namespace ModelGenerator
 {
